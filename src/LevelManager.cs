@@ -99,3 +99,18 @@ public class Level
 		ShouldCraneMove = false;
     }
 }
+
+/*
+ * Holds the static 1-based level number LevelController reads at start.
+ */
+public class LevelManager : MonoBehaviour {
+    public static int LevelNumber = 5;
+
+    void Start () {
+		
+	}
+	
+	void Update () {
+		
+	}
+}
