@@ -184,6 +184,16 @@ public class MyVehicleController : MonoBehaviour
         vehicleStandardInput.BrakeValue = 0f;
         isRacePressed = isPressed;
 
+        // The engine sound of the vehicle being raced plays while the throttle is held.
+        if (vehicleStandardInput.target.gameObject.layer == 8) //CarWheel
+        {
+            soundManager.PlayCarEngineSound(isPressed);
+        }
+        else if (vehicleStandardInput.target.gameObject.layer == 9) //TRuck
+        {
+            soundManager.PlayTruckEngineSound(isPressed);
+        }
+
 
     }
 
