@@ -184,16 +184,10 @@ public class MyVehicleController : MonoBehaviour
         vehicleStandardInput.BrakeValue = 0f;
         isRacePressed = isPressed;
 
-        // The engine sound of the vehicle being raced plays while the throttle is held.
-        if (vehicleStandardInput.target.gameObject.layer == 8) //CarWheel
-        {
-            soundManager.PlayCarEngineSound(isPressed);
-        }
-        else if (vehicleStandardInput.target.gameObject.layer == 9) //TRuck
-        {
-            soundManager.PlayTruckEngineSound(isPressed);
-        }
-
+        // The engine of the vehicle being raced sounds while the throttle is held; a release stops both.
+        int layer = vehicleStandardInput.target == null ? 0 : vehicleStandardInput.target.gameObject.layer;
+        soundManager.PlayCarEngineSound(isPressed && layer == 8);   //CarWheel
+        soundManager.PlayTruckEngineSound(isPressed && layer == 9); //TRuck
 
     }
 

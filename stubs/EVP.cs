@@ -34,8 +34,14 @@ namespace EVP
         public VehicleController target;
         public float ForwardValue, ReverseValue, BrakeValue, SteerValue;
 
+        VehicleController driven;
+
         void Update()
         {
+            // A vehicle that is no longer the target gets no input and rolls to a stop.
+            if (driven != null && driven != target)
+                driven.throttleInput = driven.steerInput = 0;
+            driven = target;
             if (target == null) return;
             target.throttleInput = Mathf.Clamp01(ForwardValue) - Mathf.Clamp01(ReverseValue);
             target.brakeInput = BrakeValue;

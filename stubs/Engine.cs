@@ -135,6 +135,7 @@ namespace UnityEngine
                 int index = pendingScene.Value;
                 pendingScene = null;
                 LoadScene(index);
+                StartNew();
             }
         }
 
