@@ -50,13 +50,19 @@ public abstract class GameTest : IDisposable
     protected static int StarsPlayed =>
         Enumerable.Range(0, 3).Count(i => Find("LevelCompleteStars").transform.GetChild(i).GetChild(0).GetComponent<Animator>().state == "Star_Anim");
 
-    /// <summary>Opens a level from the objective screen, as the level menu leaves it.</summary>
-    protected static void OpenLevel(int number)
+    /// <summary>Shows a level's objective screen, as the level menu leaves it.</summary>
+    protected static void ShowObjective(int number)
     {
         Scenes.Register();
         LevelManager.LevelNumber = number;
         SceneController.SceneNumber = 3;
         Engine.LoadScene(3);
+    }
+
+    /// <summary>Opens a level from its objective screen.</summary>
+    protected static void OpenLevel(int number)
+    {
+        ShowObjective(number);
         Run("click ok", "wait 0.2");
     }
 

@@ -87,10 +87,7 @@ public class MenuTests : GameTest
     [Fact]
     public void Objective_ShowsTheChosenLevelThenALoadingTipAndTheGame()
     {
-        Scenes.Register();
-        LevelManager.LevelNumber = 4;
-        SceneController.SceneNumber = 3;
-        Engine.LoadScene(3);
+        ShowObjective(4);
         Host.Wait(0.1f);
         Assert.Equal(new[] { "Objective 4" }, Enumerable.Range(0, 10).Select(i => Find("ObjectiveUI").transform.GetChild(i).gameObject).Where(o => o.activeSelf).Select(o => o.name));
         Assert.False(Shown("LoadingScreen"));

@@ -59,16 +59,18 @@ public class RuleTests : GameTest
         Assert.Equal(!asks, Shown("LevelCompleteScreen"));
     }
 
+    static bool[] StarsShown => Enumerable.Range(0, 3).Select(i => Find("Stars").transform.GetChild(i).gameObject.activeSelf).ToArray();
+
     [Fact]
     public void Stars_OneLostForTimeAndOneForTheFirstHit()
     {
         OpenLevel(1);
         Run("wait 41");
-        Assert.Equal(new[] { true, true, false }, Enumerable.Range(0, 3).Select(i => Find("Stars").transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(new[] { true, true, false }, StarsShown);
 
         Run("click gear", "press race", "wait 3", "release race");
         Assert.Contains("Crusher collided with Barrier", Printed);
-        Assert.Equal(new[] { true, false, false }, Enumerable.Range(0, 3).Select(i => Find("Stars").transform.GetChild(i).gameObject.activeSelf));
+        Assert.Equal(new[] { true, false, false }, StarsShown);
 
         FinishTasks();
         Host.Wait(2);
