@@ -75,9 +75,37 @@ public static class Host
         GameObject stars = Engine.Objects.FirstOrDefault(o => o.name == "Stars" && o.transform.parent == null);
         if (stars != null)
             Console.WriteLine("Stars: " + Enumerable.Range(0, stars.transform.childCount).Count(i => stars.transform.GetChild(i).gameObject.activeSelf));
-        Console.WriteLine("Sounds playing: " + string.Join(", ", Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null && s.isPlaying && !s.mute).Select(s => s.name)));
+        GameObject removeAds = Engine.Objects.FirstOrDefault(o => o.name == "RemoveAdsButton");
+        if (removeAds != null)
+            Console.WriteLine("Remove-ads button: " + (removeAds.activeInHierarchy ? "on screen" : "hidden"));
+        GameObject content = Engine.Objects.FirstOrDefault(o => o.name == "Content");
+        if (content != null)
+            Console.WriteLine("Levels: " + string.Join(", ", Children(content).Where(item => item.activeSelf).Select(item => item.name
+                + (Child(item, "Lock").activeSelf ? " (locked, " : " (unlocked, ") + Children(Child(item, "Stars")).Count(slot => Children(slot)[0].activeSelf)
+                + " stars" + (Child(item, "Highlight").activeSelf ? ", selected)" : ")"))));
+        GameObject objectives = Engine.Objects.FirstOrDefault(o => o.name == "ObjectiveUI" && o.activeInHierarchy);
+        if (objectives != null)
+            Console.WriteLine("Objective: " + string.Join(", ", Children(objectives).Where(o => o.activeSelf).Select(o => o.name)));
+        GameObject endStars = Engine.Objects.FirstOrDefault(o => o.name == "LevelCompleteStars" && o.activeInHierarchy);
+        if (endStars != null)
+            Console.WriteLine("End-screen stars: " + string.Join(", ", Children(endStars).Select(slot => Children(slot)[0]).Where(star => star.activeSelf)
+                .Select(star => star.transform.parent.name + " (" + (star.GetComponent<Animator>().state == null ? "not played" : "played " + star.GetComponent<Animator>().state) + ")")));
+        AudioSource[] sources = Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null).ToArray();
+        Console.WriteLine("Sounds playing: " + string.Join(", ", sources.Where(s => s.isPlaying && !s.mute).Select(s => s.name)));
+        if (sources.Any(s => s.mute))
+            Console.WriteLine("Sounds muted: " + string.Join(", ", sources.Where(s => s.mute).Select(s => s.name)));
         Console.WriteLine("Prefs: " + string.Join(", ", new[] { "LevelsUnlocked", "StarsUnlocked", "isSoundOff", "RateUs" }.Where(PlayerPrefs.HasKey).Select(k => k + "=" + PlayerPrefs.GetString(k))));
         Console.WriteLine("Buttons: " + string.Join(", ", Scenes.Buttons.Where(b => Find(b.Name) == b).Select(b => b.Name)));
+    }
+
+    static GameObject[] Children(GameObject parent)
+    {
+        return Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject).ToArray();
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        return Children(parent).First(child => child.name == name);
     }
 }
 
