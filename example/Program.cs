@@ -74,7 +74,7 @@ public static class Host
             Console.WriteLine("  marker " + parking.name + " at " + parking.transform.position);
         GameObject stars = Engine.Objects.FirstOrDefault(o => o.name == "Stars" && o.transform.parent == null);
         if (stars != null)
-            Console.WriteLine("Stars: " + Enumerable.Range(0, stars.transform.childCount).Count(i => stars.transform.GetChild(i).gameObject.activeSelf));
+            Console.WriteLine("Stars: " + Children(stars).Count(star => star.activeSelf));
         GameObject removeAds = Engine.Objects.FirstOrDefault(o => o.name == "RemoveAdsButton");
         if (removeAds != null)
             Console.WriteLine("Remove-ads button: " + (removeAds.activeInHierarchy ? "on screen" : "hidden"));
@@ -89,7 +89,7 @@ public static class Host
         GameObject endStars = Engine.Objects.FirstOrDefault(o => o.name == "LevelCompleteStars" && o.activeInHierarchy);
         if (endStars != null)
             Console.WriteLine("End-screen stars: " + string.Join(", ", Children(endStars).Select(slot => Children(slot)[0]).Where(star => star.activeSelf)
-                .Select(star => star.transform.parent.name + " (" + (star.GetComponent<Animator>().state == null ? "not played" : "played " + star.GetComponent<Animator>().state) + ")")));
+                .Select(star => star.transform.parent.name + " (" + (star.GetComponent<Animator>().state is string state ? "played " + state : "not played") + ")")));
         AudioSource[] sources = Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null).ToArray();
         Console.WriteLine("Sounds playing: " + string.Join(", ", sources.Where(s => s.isPlaying && !s.mute).Select(s => s.name)));
         if (sources.Any(s => s.mute))
