@@ -83,10 +83,10 @@ public static class Host
             Console.WriteLine("Levels: " + string.Join(", ", Children(content).Where(item => item.activeSelf).Select(item => item.name
                 + (Child(item, "Lock").activeSelf ? " (locked, " : " (unlocked, ") + Children(Child(item, "Stars")).Count(slot => Children(slot)[0].activeSelf)
                 + " stars" + (Child(item, "Highlight").activeSelf ? ", selected)" : ")"))));
-        GameObject objectives = Engine.Objects.FirstOrDefault(o => o.name == "ObjectiveUI" && o.activeInHierarchy);
+        GameObject objectives = GameObject.Find("ObjectiveUI");
         if (objectives != null)
             Console.WriteLine("Objective: " + string.Join(", ", Children(objectives).Where(o => o.activeSelf).Select(o => o.name)));
-        GameObject endStars = Engine.Objects.FirstOrDefault(o => o.name == "LevelCompleteStars" && o.activeInHierarchy);
+        GameObject endStars = GameObject.Find("LevelCompleteStars");
         if (endStars != null)
             Console.WriteLine("End-screen stars: " + string.Join(", ", Children(endStars).Select(slot => Children(slot)[0]).Where(star => star.activeSelf)
                 .Select(star => star.transform.parent.name + " (" + (star.GetComponent<Animator>().state is string state ? "played " + state : "not played") + ")")));

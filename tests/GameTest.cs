@@ -41,7 +41,7 @@ public abstract class GameTest : IDisposable
 
     protected static GameObject Find(string name) => Engine.Objects.First(o => o.name == name);
 
-    protected static bool Shown(string name) => Engine.Objects.Any(o => o.name == name && o.activeInHierarchy);
+    protected static bool Shown(string name) => GameObject.Find(name) != null;
 
     protected static LevelController Level => Find("GameManager").GetComponent<LevelController>();
 
