@@ -92,8 +92,9 @@ public static class Host
                 .Select(star => star.transform.parent.name + " (" + (star.GetComponent<Animator>().state is string state ? "played " + state : "not played") + ")")));
         AudioSource[] sources = Engine.Objects.Select(o => o.GetComponent<AudioSource>()).Where(s => s != null).ToArray();
         Console.WriteLine("Sounds playing: " + string.Join(", ", sources.Where(s => s.isPlaying && !s.mute).Select(s => s.name)));
-        if (sources.Any(s => s.mute))
-            Console.WriteLine("Sounds muted: " + string.Join(", ", sources.Where(s => s.mute).Select(s => s.name)));
+        string[] muted = sources.Where(s => s.mute).Select(s => s.name).ToArray();
+        if (muted.Length > 0)
+            Console.WriteLine("Sounds muted: " + string.Join(", ", muted));
         Console.WriteLine("Prefs: " + string.Join(", ", new[] { "LevelsUnlocked", "StarsUnlocked", "isSoundOff", "RateUs" }.Where(PlayerPrefs.HasKey).Select(k => k + "=" + PlayerPrefs.GetString(k))));
         Console.WriteLine("Buttons: " + string.Join(", ", Scenes.Buttons.Where(b => Find(b.Name) == b).Select(b => b.Name)));
     }
