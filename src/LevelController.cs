@@ -1046,9 +1046,9 @@ public class LevelController : MonoBehaviour
             if (viewConfig != null)
             {
                 // When the vehicle's yaw is 180 degrees or more, the look-at point's local
-                // rotation is reset to identity. Example: a vehicle facing 270 degrees gets its
-                // look-at point reset; one facing 90 keeps it.
-                if (vehicle.transform.eulerAngles.y >= 180)
+                // rotation, if there is one, is reset to identity. Example: a vehicle facing 270
+                // degrees gets its look-at point reset; one facing 90 keeps it.
+                if (vehicle.transform.eulerAngles.y >= 180 && viewConfig.lookAtPoint != null)
                 {
                     if (vehicle.transform.eulerAngles.y < 360)
                     {
@@ -1073,9 +1073,8 @@ public class LevelController : MonoBehaviour
             else
             {
                 cameraController.target = vehicle.transform;
+                cameraController.targetFixedPosition = vehicle.transform;
             }
-
-            cameraController.targetFixedPosition = vehicle.transform;
 
             // The orbit is reinitialized and the camera reset on every switch, so the view starts
             // fresh on the new target.

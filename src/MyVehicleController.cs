@@ -158,19 +158,21 @@ public class MyVehicleController : MonoBehaviour
    
 
     /// <summary>
-    /// Flips the gear and swaps the forward and reverse gear icons.
+    /// Flips the gear, clears the throttle of the gear left and swaps the forward and reverse gear icons.
     /// </summary>
     public void ToggleDirection()
     {
         if (isForward)
         {
             isForward = false;
+            vehicleStandardInput.ForwardValue = 0f;
             ForwardGearUI.SetActive(false);
             ReverseGearUI.SetActive(true);
         }
         else
         {
             isForward = true;
+            vehicleStandardInput.ReverseValue = 0f;
             ForwardGearUI.SetActive(true);
             ReverseGearUI.SetActive(false);
         }
@@ -241,12 +243,12 @@ public class MyVehicleController : MonoBehaviour
             {
                 // Steering moves 0.1 per frame toward the held side; right wins if both are held,
                 // and releasing both recenters it to 0.
-                SteerValue = SteerValue <= 1.0f ? SteerValue + 0.1f : 1.0f;
+                SteerValue = Mathf.Clamp(SteerValue + 0.1f, -1.0f, 1.0f);
             }
             else if (isLeftButtonPressed)
             {
 
-                SteerValue = SteerValue >= -1.0f ? SteerValue - 0.1f : -1.0f;
+                SteerValue = Mathf.Clamp(SteerValue - 0.1f, -1.0f, 1.0f);
             }
             else
             {

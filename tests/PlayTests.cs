@@ -43,6 +43,10 @@ public class PlayTests : GameTest
         Run("press race", "wait 1");
         Assert.True(crusher.speed < 0);
         Assert.True(crusher.transform.position.z < stopped);
+
+        // A gear change with the throttle held leaves no throttle on the gear left.
+        Run("click gear", "wait 2");
+        Assert.True(crusher.speed > 0);
     }
 
     /// <summary>A truck's steering is mirrored, so the same turn moves the crusher to -x and a car to +x.</summary>
