@@ -99,12 +99,12 @@ public static class Host
         Console.WriteLine("Buttons: " + string.Join(", ", Scenes.Buttons.Where(b => Find(b.Name) == b).Select(b => b.Name)));
     }
 
-    static GameObject[] Children(GameObject parent)
+    public static GameObject[] Children(GameObject parent)
     {
         return Enumerable.Range(0, parent.transform.childCount).Select(i => parent.transform.GetChild(i).gameObject).ToArray();
     }
 
-    static GameObject Child(GameObject parent, string name)
+    public static GameObject Child(GameObject parent, string name)
     {
         return Children(parent).First(child => child.name == name);
     }

@@ -48,7 +48,7 @@ public abstract class GameTest : IDisposable
     protected static Task CurrentTask => Level.m_level.m_Tasks[Level.m_level.currentTaskNo];
 
     protected static int StarsPlayed =>
-        Enumerable.Range(0, 3).Count(i => Find("LevelCompleteStars").transform.GetChild(i).GetChild(0).GetComponent<Animator>().state == "Star_Anim");
+        Host.Children(Find("LevelCompleteStars")).Count(slot => Host.Children(slot)[0].GetComponent<Animator>().state == "Star_Anim");
 
     /// <summary>Shows a level's objective screen, as the level menu leaves it.</summary>
     protected static void ShowObjective(int number)

@@ -52,7 +52,7 @@ public class MenuTests : GameTest
     }
 
     static int FilledStars(int level) =>
-        Enumerable.Range(0, 3).Count(i => Find("Level " + level).transform.GetChild(3).GetChild(i).GetChild(0).gameObject.activeSelf);
+        Host.Children(Host.Child(Find("Level " + level), "Stars")).Count(slot => Host.Children(slot)[0].activeSelf);
 
     static bool Locked(int level) => Find("Level " + level).transform.GetChild(2).gameObject.activeSelf;
 
@@ -89,12 +89,12 @@ public class MenuTests : GameTest
     {
         ShowObjective(4);
         Host.Wait(0.1f);
-        Assert.Equal(new[] { "Objective 4" }, Enumerable.Range(0, 10).Select(i => Find("ObjectiveUI").transform.GetChild(i).gameObject).Where(o => o.activeSelf).Select(o => o.name));
+        Assert.Equal(new[] { "Objective 4" }, Host.Children(Find("ObjectiveUI")).Where(o => o.activeSelf).Select(o => o.name));
         Assert.False(Shown("LoadingScreen"));
 
         Host.Find("ok").Click();
         Assert.True(Shown("LoadingScreen"));
-        Assert.Single(Enumerable.Range(0, 3), i => Find("LoadingScreen").transform.GetChild(i).gameObject.activeSelf);
+        Assert.Single(Host.Children(Find("LoadingScreen")), tip => tip.activeSelf);
         Host.Wait(0.2f);
         Assert.Equal(4, Application.loadedLevel);
         Assert.Equal(Task.CraneOperate, CurrentTask);

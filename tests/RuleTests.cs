@@ -59,7 +59,7 @@ public class RuleTests : GameTest
         Assert.Equal(!asks, Shown("LevelCompleteScreen"));
     }
 
-    static bool[] StarsShown => Enumerable.Range(0, 3).Select(i => Find("Stars").transform.GetChild(i).gameObject.activeSelf).ToArray();
+    static bool[] StarsShown => Host.Children(Find("Stars")).Select(star => star.activeSelf).ToArray();
 
     [Fact]
     public void Stars_OneLostForTimeAndOneForTheFirstHit()
