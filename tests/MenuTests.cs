@@ -54,7 +54,7 @@ public class MenuTests : GameTest
     static int FilledStars(int level) =>
         Host.Children(Host.Child(Find("Level " + level), "Stars")).Count(slot => Host.Children(slot)[0].activeSelf);
 
-    static bool Locked(int level) => Find("Level " + level).transform.GetChild(2).gameObject.activeSelf;
+    static bool Locked(int level) => Host.Child(Find("Level " + level), "Lock").activeSelf;
 
     [Fact]
     public void LevelSelect_LocksStarsPagingAndPlay()
